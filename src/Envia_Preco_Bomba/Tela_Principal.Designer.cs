@@ -152,7 +152,7 @@ namespace Envia_Preco_Bomba
             // 
             // btnAjuda
             // 
-            this.btnAjuda.Image = global::Envia_Preco_Bomba.Properties.Resources.Ajuda;
+            this.btnAjuda.Image = global::Envia_Preco_Bomba.Properties.Resources.GetDuvidaImage();
             this.btnAjuda.Location = new System.Drawing.Point(383, 3);
             this.btnAjuda.Name = "btnAjuda";
             this.btnAjuda.Size = new System.Drawing.Size(38, 34);

@@ -12,6 +12,12 @@ namespace Launcher
 {
     static class Startup
     {
+        [STAThread]
+        static void Main()
+        {
+            StartApplication();
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void StartApplication()
             {

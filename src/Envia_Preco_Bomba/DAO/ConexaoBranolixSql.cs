@@ -39,7 +39,7 @@ namespace Envia_Preco_Bomba.DAO
                 if (string.IsNullOrEmpty(DbCredentials.GetDbHost()))
                     DbCredentials.SetDbHost("127.0.0.1");
 
-                _stringConexao = "Server=" + DbCredentials.GetDbHost() + ";Port=5432;User Id=postgres;Password=" + DbCredentials.GetDbPassword() + ";Database=frentecaixa_db;IntegratedSecurity=true";
+                _stringConexao = "Server=" + DbCredentials.GetDbHost() + ";Port=5432;User Id=postgres;Password=" + DbCredentials.GetDbPassword() + ";Database=frentecaixa_db";
                 _conexao = new NpgsqlConnection(_stringConexao);
 
             }
