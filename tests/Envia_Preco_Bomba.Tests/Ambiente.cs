@@ -73,10 +73,14 @@ static class Ambiente
         return new Tela_Principal();
     }
 
+    public static string CaminhoLog()
+    {
+        return (string)typeof(Tela_Principal).GetField("Nome_Arquivo_Log_LOCAL", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+    }
+
     public static string Log()
     {
-        string caminho = (string)typeof(Tela_Principal).GetField("Nome_Arquivo_Log_LOCAL", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        return File.ReadAllText(caminho);
+        return File.ReadAllText(CaminhoLog());
     }
 
     public static T Campo<T>(object tela, string nome)

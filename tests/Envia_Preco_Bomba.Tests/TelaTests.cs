@@ -65,6 +65,8 @@ public class TelaTests
             Assert.DoesNotContain("(&U04", log);
             Assert.Contains("Preços enviados com sucesso!", log);
             Assert.Contains("é de sua responsabilidade CONFERIR", log);
+            Assert.True(Ambiente.Campo<Timer>(tela, "tmrAtt").Enabled);
+            Assert.Equal(600000, Ambiente.Campo<Timer>(tela, "tmrAtt").Interval);
         }
     }
 
@@ -121,7 +123,10 @@ public class TelaTests
         Ambiente.Configuracao(4321);
         Ambiente.PrepararBanco("127.0.0.1");
         using (var tela = Ambiente.NovaTela())
+        {
+            Assert.Equal("Envia Preço versão: 1.0.0", tela.Text);
             Assert.Equal(4321, Ambiente.Campo<int>(tela, "Porta_Le_Set"));
+        }
 
         Ambiente.PrepararBanco("concentrador.local");
         using (var tela = Ambiente.NovaTela())
@@ -148,7 +153,7 @@ public class TelaTests
         {
             tela.Show();
             tela.Close();
-            log = (string)typeof(Tela_Principal).GetField("Nome_Arquivo_Log_LOCAL", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            log = Ambiente.CaminhoLog();
         }
 
         Assert.StartsWith("Posto Teste Log Cartoes ", Path.GetFileName(log));
