@@ -33,6 +33,7 @@ static class Ambiente
     public static readonly string Maquina = Environment.MachineName.ToLower();
     public static readonly string Pasta = Application.StartupPath;
     public static readonly string Ini = Path.Combine(Pasta, "Configuracao.ini");
+    public static readonly string Adaptive = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Dados", "Adaptive.ini");
 
     public static void Sql(string sql)
     {
@@ -67,7 +68,7 @@ static class Ambiente
     public static Tela_Principal NovaTela()
     {
         Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
-        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Dados", "Adaptive.ini"), Path.Combine(Pasta, "Adaptive.ini"), true);
+        File.Copy(Adaptive, Path.Combine(Pasta, "Adaptive.ini"), true);
         // The log path is static and one window per process: each test starts it afresh.
         typeof(Tela_Principal).GetField("Nome_Arquivo_Log_LOCAL", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Path.Combine(Pasta, "Log Envia Preco"));
         return new Tela_Principal();

@@ -14,7 +14,7 @@ public class DadosTests
     [Fact]
     public void Adaptive_ini_leva_as_credenciais_ate_a_conexao()
     {
-        new ConfigFileReader().LoadConfigFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Dados", "Adaptive.ini"));
+        new ConfigFileReader().LoadConfigFile(Ambiente.Adaptive);
         Assert.Equal("127.0.0.1", DbCredentials.GetDbHost());
         Assert.Equal("frentecaixa", DbCredentials.GetDbPassword());
 

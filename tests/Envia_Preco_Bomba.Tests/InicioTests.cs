@@ -24,7 +24,7 @@ public class InicioTests : IDisposable
     void Iniciar(bool comAdaptive = true, string servicos = null)
     {
         if (comAdaptive)
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Dados", "Adaptive.ini"), Path.Combine(pasta, "Adaptive.ini"));
+            File.Copy(Ambiente.Adaptive, Path.Combine(pasta, "Adaptive.ini"));
         var inicio = new ProcessStartInfo("mono", "Envia_Preco_Bomba.exe") { WorkingDirectory = pasta, UseShellExecute = false };
         if (servicos != null)
             inicio.EnvironmentVariables["SERVICES_DIR"] = servicos;
