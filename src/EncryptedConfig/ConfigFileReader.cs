@@ -42,7 +42,7 @@ namespace EncryptedConfig
 								}
 								if (str2.Contains("DbPassword"))
 								{
-									string[] strArrays5 = str2.Split(new char[] { ':' });
+									string[] strArrays5 = str2.Split(new char[] { ':' }, 2);
 									DatabaseCredentials.DbCredentials.SetDbPassword(strArrays5[1].Trim().Replace("\"", ""));
 								}
 								if (!string.IsNullOrEmpty(DatabaseCredentials.DbCredentials.GetDbHost()) & !string.IsNullOrEmpty(DatabaseCredentials.DbCredentials.GetDbPassword()))

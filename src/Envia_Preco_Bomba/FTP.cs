@@ -1,9 +1,11 @@
 /*
- * Uploads one local file to a folder on a fixed FTP server. EnviarArquivo first tries to create
+ * Uploads one local file to a folder on an FTP server. EnviarArquivo first tries to create
  * the folder with MKD and ignores any failure, then stores the whole file under its own file name
- * with STOR. Both methods use the same server and login constants.
+ * with STOR. Both methods read the same server and login from the program's config file
+ * (appSettings FtpServidor, FtpUsuario and FtpSenha in Envia_Preco_Bomba.exe.config).
  */
 using System;
+using System.Configuration;
 using System.IO;
 using System.Net;
 
@@ -14,15 +16,16 @@ namespace Envia_Preco_Bomba
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void MakeFTPDir(string dir)
         {
-            string ftpserver = "ftp://ftp.provedor.example";
-            string username = "usuario@provedor.example";
-            string password = "SENHA_FTP";
+            string ftpserver = ConfigurationManager.AppSettings["FtpServidor"];
+            string username = ConfigurationManager.AppSettings["FtpUsuario"];
+            string password = ConfigurationManager.AppSettings["FtpSenha"];
             FtpWebRequest ftpWebRequest = (FtpWebRequest)WebRequest.Create(ftpserver + "/" + dir);
             ftpWebRequest.Method = "MKD";
             ftpWebRequest.Credentials = new NetworkCredential(username, password);
             // GetResponse sends the MKD command, and an error reply, such as one for a folder that
             // already exists, surfaces as a WebException.
             FtpWebResponse timeout = (FtpWebResponse)ftpWebRequest.GetResponse();
+            timeout.Close();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -37,9 +40,9 @@ namespace Envia_Preco_Bomba
             catch
             {
             }
-            string ftpserver = "ftp://ftp.provedor.example";
-            string username = "usuario@provedor.example";
-            string password = "SENHA_FTP";
+            string ftpserver = ConfigurationManager.AppSettings["FtpServidor"];
+            string username = ConfigurationManager.AppSettings["FtpUsuario"];
+            string password = ConfigurationManager.AppSettings["FtpSenha"];
             FtpWebRequest ftpWebRequest = (FtpWebRequest)WebRequest.Create(ftpserver + "/" + PastaDestino + "/" + Path.GetFileName(caminhoArquivo));
             ftpWebRequest.Method = "STOR";
             ftpWebRequest.Credentials = new NetworkCredential(username, password);

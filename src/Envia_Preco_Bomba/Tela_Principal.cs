@@ -134,13 +134,18 @@ namespace Envia_Preco_Bomba
                 {
                     /* recebeu uma resposta valida */
                     RxBuf[RxLen] = '\0';
-                    string localBuf = new string(RxBuf);
+                    string localBuf = new string(RxBuf, 0, RxLen);
                     RespostaComando = localBuf.Replace("\0", "");
                     Gravar_Arq("RX: " + RespostaComando);
 
                     return true;
                 }
-                else return false;/* essa nao eh a resposta esperada pode ser o echo do comando */
+                else
+                {
+                    /* essa nao eh a resposta esperada pode ser o echo do comando ou parte da resposta, le o resto */
+                    ProcuraPorta(null, null);
+                    return false;
+                }
             }
             else
             {
@@ -336,15 +341,14 @@ namespace Envia_Preco_Bomba
             }
             else //Caso a Conexao seja por IP
             {
-                int dataLength = Math.Min(tcpConnection.Available, RxBufTemp.Length);
+                int dataLength = Math.Min(tcpConnection.Available, RxBuf.Length - 1 - RxLen);
 
                 if (dataLength > 0)
                 {
                     int lidos = stream.Read(RxBufTemp, 0, dataLength);
 
-                    /* Atualizar o Array Principal de Recebimento */
-                    RxBuf = System.Text.Encoding.UTF8.GetString(RxBufTemp).ToCharArray();
-                    RxLen = Math.Min(RxLen + lidos, RxBuf.Length - 1);
+                    /* Atualizar o Array Principal de Recebimento, depois do que ja chegou */
+                    RxLen += System.Text.Encoding.UTF8.GetChars(RxBufTemp, 0, lidos, RxBuf, RxLen);
 
                 }
             }
@@ -542,7 +546,7 @@ namespace Envia_Preco_Bomba
                 }
                 catch { }
 
-                if (ParametrosCNFe.IP_Companytec.Contains("127.0.0.1") || ParametrosCNFe.IP_Companytec.Contains(":"))
+                if (!string.IsNullOrEmpty(ParametrosCNFe.IP_Companytec) && (ParametrosCNFe.IP_Companytec.Contains("127.0.0.1") || ParametrosCNFe.IP_Companytec.Contains(":")))
                 {
                     CarregamentoIP91();
                 }

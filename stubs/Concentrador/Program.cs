@@ -6,6 +6,7 @@
  *   (&U<code>00<price 4><checksum 2>) -> (U?r) on a wrong checksum, (U?b) for an unknown code,
  *                                        else prints the nozzle and price and answers (U<code>)
  * The checksum is the last two hex digits of the ASCII sum of the text between "(" and it.
+ * With RESPOSTA_EM_PARTES=1 in its environment, each answer goes in two writes, 50 ms apart.
  */
 using System;
 using System.Linq;
@@ -54,7 +55,14 @@ namespace Concentrador
                     if (resposta != null)
                     {
                         byte[] saida = Encoding.ASCII.GetBytes(resposta);
-                        stream.Write(saida, 0, saida.Length);
+                        if (Environment.GetEnvironmentVariable("RESPOSTA_EM_PARTES") == "1")
+                        {
+                            stream.Write(saida, 0, 2);
+                            System.Threading.Thread.Sleep(50);
+                            stream.Write(saida, 2, saida.Length - 2);
+                        }
+                        else
+                            stream.Write(saida, 0, saida.Length);
                     }
                 }
             }

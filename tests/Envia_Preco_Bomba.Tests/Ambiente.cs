@@ -123,14 +123,19 @@ sealed class ConcentradorSimulado : IDisposable
     readonly Process processo;
     readonly List<string> saida = new List<string>();
 
-    public ConcentradorSimulado(params string[] bicos)
+    public ConcentradorSimulado(params string[] bicos) : this(false, bicos) { }
+
+    // With emPartes, each answer reaches the program in two TCP segments.
+    public ConcentradorSimulado(bool emPartes, params string[] bicos)
     {
-        processo = Process.Start(new ProcessStartInfo("mono", "Concentrador.exe " + Porta + " " + string.Join(" ", bicos))
+        var inicio = new ProcessStartInfo("mono", "Concentrador.exe " + Porta + " " + string.Join(" ", bicos))
         {
             WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
             UseShellExecute = false,
             RedirectStandardOutput = true,
-        });
+        };
+        inicio.EnvironmentVariables["RESPOSTA_EM_PARTES"] = emPartes ? "1" : "0";
+        processo = Process.Start(inicio);
         processo.OutputDataReceived += (s, e) => { lock (saida) if (e.Data != null) saida.Add(e.Data); };
         processo.BeginOutputReadLine();
         for (int i = 0; i < 100 && Saida.Count == 0; i++)

@@ -48,6 +48,8 @@ public class InicioTests : IDisposable
     [Fact]
     public void Primeiro_inicio_abre_a_janela_e_grava_Configuracao_ini()
     {
+        // A serial-port installation: the database has no concentrator IP for this machine.
+        Ambiente.Sql("delete from sis_parametro where id_parametro like 'companytec.ip_concentrador.%'");
         Iniciar();
         string ini = Path.Combine(pasta, "Configuracao.ini");
         for (int i = 0; i < 200 && !File.Exists(ini); i++)

@@ -71,6 +71,22 @@ public class TelaTests
     }
 
     [Fact]
+    public void Conectar_e_enviar_com_respostas_em_partes()
+    {
+        Ambiente.PrepararBanco();
+        using (var concentrador = new ConcentradorSimulado(true, "01", "02", "03", "04"))
+        using (var tela = Conectada(concentrador))
+        {
+            Assert.Contains("RX: (SLLLL)", Ambiente.Log());
+            Ambiente.Clicar(tela, "btn_Enviar_Precos_e_Cartoes_Click", DialogResult.Yes);
+
+            string log = Ambiente.Log();
+            Assert.Contains("RX: (U03)" + Environment.NewLine, log);
+            Assert.Contains("Preços enviados com sucesso!", log);
+        }
+    }
+
+    [Fact]
     public void Enviar_precos_com_Comando2A2E_corta_o_preco()
     {
         Ambiente.PrepararBanco();
