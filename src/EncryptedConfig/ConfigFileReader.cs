@@ -15,35 +15,33 @@ namespace EncryptedConfig
 
 		public void LoadConfigFile(string path)
 		{
-			string str = "";
-			string[] strArrays = File.ReadAllLines(path);
-			if ((int)strArrays.Length != 0)
+			string encryptedValue = "";
+			string[] lines = File.ReadAllLines(path);
+			if (lines.Length != 0)
 			{
-				string[] strArrays1 = strArrays;
-				int num = 0;
-				while (num < (int)strArrays1.Length)
+				int lineIndex = 0;
+				while (lineIndex < lines.Length)
 				{
-					string str1 = strArrays1[num];
-					if (str1.Contains("Config"))
+					string line = lines[lineIndex];
+					if (line.Contains("Config"))
 					{
-						int num1 = str1.IndexOf('=');
-						str = str1.Substring(num1 + 1).Trim();
-						if (str.Length > 0)
+						int equalsIndex = line.IndexOf('=');
+						encryptedValue = line.Substring(equalsIndex + 1).Trim();
+						if (encryptedValue.Length > 0)
 						{
-							string[] strArrays2 = this.Decrypt(str).Split(new char[] { ',' });
-							string[] strArrays3 = strArrays2;
-							for (int i = 0; i < (int)strArrays3.Length; i++)
+							string[] fields = this.Decrypt(encryptedValue).Split(new char[] { ',' });
+							for (int i = 0; i < fields.Length; i++)
 							{
-								string str2 = strArrays3[i];
-								if (str2.Contains("DbHost"))
+								string field = fields[i];
+								if (field.Contains("DbHost"))
 								{
-									string[] strArrays4 = str2.Split(new char[] { ':' });
-									DatabaseCredentials.DbCredentials.SetDbHost(strArrays4[1].Trim().Replace("\"", ""));
+									string[] hostParts = field.Split(new char[] { ':' });
+									DatabaseCredentials.DbCredentials.SetDbHost(hostParts[1].Trim().Replace("\"", ""));
 								}
-								if (str2.Contains("DbPassword"))
+								if (field.Contains("DbPassword"))
 								{
-									string[] strArrays5 = str2.Split(new char[] { ':' }, 2);
-									DatabaseCredentials.DbCredentials.SetDbPassword(strArrays5[1].Trim().Replace("\"", ""));
+									string[] passwordParts = field.Split(new char[] { ':' }, 2);
+									DatabaseCredentials.DbCredentials.SetDbPassword(passwordParts[1].Trim().Replace("\"", ""));
 								}
 								if (!string.IsNullOrEmpty(DatabaseCredentials.DbCredentials.GetDbHost()) & !string.IsNullOrEmpty(DatabaseCredentials.DbCredentials.GetDbPassword()))
 								{
@@ -55,7 +53,7 @@ namespace EncryptedConfig
 					}
 					else
 					{
-						num++;
+						lineIndex++;
 					}
 				}
 			}
@@ -63,23 +61,23 @@ namespace EncryptedConfig
 
 		private string Decrypt(string encryptedText)
 		{
-			string @string;
+			string plainText;
 			using (AesCryptoServiceProvider aesCryptoServiceProvider = new AesCryptoServiceProvider())
 			{
 				ICryptoTransform cryptoTransform = this.CreateTransform(aesCryptoServiceProvider, false);
-				byte[] numArray = Convert.FromBase64String(encryptedText);
-				@string = Encoding.UTF8.GetString(cryptoTransform.TransformFinalBlock(numArray, 0, (int)numArray.Length));
+				byte[] encryptedBytes = Convert.FromBase64String(encryptedText);
+				plainText = Encoding.UTF8.GetString(cryptoTransform.TransformFinalBlock(encryptedBytes, 0, encryptedBytes.Length));
 			}
-			return @string;
+			return plainText;
 		}
 
 		private ICryptoTransform CreateTransform(AesCryptoServiceProvider aes, bool encrypt)
 		{
 			aes.Mode = CipherMode.CBC;
 			aes.Padding = PaddingMode.PKCS7;
-			Rfc2898DeriveBytes rfc2898DeriveByte = new Rfc2898DeriveBytes(Encoding.UTF8.GetBytes(this.passphrase), Encoding.UTF8.GetBytes(this.salt), 65536);
+			Rfc2898DeriveBytes keyDerivation = new Rfc2898DeriveBytes(Encoding.UTF8.GetBytes(this.passphrase), Encoding.UTF8.GetBytes(this.salt), 65536);
 			aes.IV = Encoding.UTF8.GetBytes(this.iv);
-			aes.Key = rfc2898DeriveByte.GetBytes(16);
+			aes.Key = keyDerivation.GetBytes(16);
 			return (encrypt ? aes.CreateEncryptor() : aes.CreateDecryptor());
 		}
 
