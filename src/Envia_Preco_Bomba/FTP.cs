@@ -24,8 +24,8 @@ namespace Envia_Preco_Bomba
             ftpWebRequest.Credentials = new NetworkCredential(username, password);
             // GetResponse sends the MKD command, and an error reply, such as one for a folder that
             // already exists, surfaces as a WebException.
-            FtpWebResponse timeout = (FtpWebResponse)ftpWebRequest.GetResponse();
-            timeout.Close();
+            FtpWebResponse ftpWebResponse = (FtpWebResponse)ftpWebRequest.GetResponse();
+            ftpWebResponse.Close();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -51,14 +51,14 @@ namespace Envia_Preco_Bomba
             FileInfo fileInfo = new FileInfo(caminhoArquivo);
             // The whole file is read into memory and sent in a single write, and any error from
             // reading or uploading reaches the caller.
-            byte[] array = new byte[fileInfo.Length];
+            byte[] fileBytes = new byte[fileInfo.Length];
             using (FileStream fileStream = fileInfo.OpenRead())
             {
-                fileStream.Read(array, 0, Convert.ToInt32(fileInfo.Length));
+                fileStream.Read(fileBytes, 0, Convert.ToInt32(fileInfo.Length));
             }
             using (Stream requestStream = ftpWebRequest.GetRequestStream())
             {
-                requestStream.Write(array, 0, array.Length);
+                requestStream.Write(fileBytes, 0, fileBytes.Length);
             }
         }
     }

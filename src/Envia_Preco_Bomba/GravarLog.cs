@@ -45,8 +45,8 @@ namespace Envia_Preco_Bomba
                 {
                     // The empty file is created and closed first, then reopened by the writer,
                     // which overwrites it.
-                    System.IO.FileStream obj = new FileStream(this.GravarLog_Caminho_Arquivo, FileMode.Create);
-                    obj.Close();
+                    FileStream fileStream = new FileStream(this.GravarLog_Caminho_Arquivo, FileMode.Create);
+                    fileStream.Close();
                     StreamWriter streamWriter = new StreamWriter(this.GravarLog_Caminho_Arquivo);
                     // Local time is formatted day first with a 24-hour clock, and only this first
                     // line gets the machine name prefix.
