@@ -57,12 +57,12 @@ namespace Envia_Preco_Bomba.DAO
         {
             // Open is attempted only when the state is neither Open nor Executing: Closed opens,
             // while Open is left alone.
-            bool Fechada = _conexao.State == System.Data.ConnectionState.Open ? false : true;
-            bool emExecucao = _conexao.State == System.Data.ConnectionState.Executing ? false : true;
+            bool Fechada = _conexao.State != System.Data.ConnectionState.Open;
+            bool naoEmExecucao = _conexao.State != System.Data.ConnectionState.Executing;
 
             try
             {
-                if ((Fechada == true) && (emExecucao == true))
+                if ((Fechada == true) && (naoEmExecucao == true))
                 {
                     ConexaoBranolixSql._conexao.Open();
                 }
