@@ -22,31 +22,31 @@ namespace Envia_Preco_Bomba.DAO
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<ControleInstalacao> ListaControle()
         {
-            List<ControleInstalacao> Lista_Bico = new List<ControleInstalacao>();
+            List<ControleInstalacao> Lista_Controle = new List<ControleInstalacao>();
 
             // Needed before ExecuteReader, because FecharConexao leaves the shared connection
             // closed after every method.
             ConexaoBranolixSql.Ativa_Testar_Conexao();
             String Query = "select * from sis_controle_instalacao";
             using (NpgsqlCommand Comando = new NpgsqlCommand(Query, ConexaoBranolixSql.Conexao))
-            using (NpgsqlDataReader Read_Produto = Comando.ExecuteReader())
+            using (NpgsqlDataReader Read_Controle = Comando.ExecuteReader())
             {
                 //Lê todos os resultados se encontrados
-                if (Read_Produto.HasRows)
+                if (Read_Controle.HasRows)
                 {
-                    while (Read_Produto.Read())
+                    while (Read_Controle.Read())
                     {
-                        ControleInstalacao Produto = new ControleInstalacao();
-                        Produto.NomeComputador = Read_Produto["nome_computador"].ToString();
-                        Produto.NomePrograma = Read_Produto["programa"].ToString();
-                        Lista_Bico.Add(Produto);
+                        ControleInstalacao Controle = new ControleInstalacao();
+                        Controle.NomeComputador = Read_Controle["nome_computador"].ToString();
+                        Controle.NomePrograma = Read_Controle["programa"].ToString();
+                        Lista_Controle.Add(Controle);
                     }
                 }
             }
 
             //Fecha a conexão a cada execução completa
             ConexaoBranolixSql.FecharConexao();
-            return Lista_Bico;
+            return Lista_Controle;
         }
 
 
@@ -94,34 +94,34 @@ namespace Envia_Preco_Bomba.DAO
 			            order by 
 			            bc.numero";
             using (NpgsqlCommand Comando = new NpgsqlCommand(Query, ConexaoBranolixSql.Conexao))
-            using (NpgsqlDataReader Read_Produto = Comando.ExecuteReader())
+            using (NpgsqlDataReader Read_Bico = Comando.ExecuteReader())
             {
                 //Lê todos os resultados se encontrados
-                if (Read_Produto.HasRows)
+                if (Read_Bico.HasRows)
                 {
-                    while (Read_Produto.Read())
+                    while (Read_Bico.Read())
                     {
-                        Bico Produto = new Bico();
+                        Bico bico = new Bico();
                         // The mixed-case names still match the lower-case result columns, because
                         // the reader's name lookup falls back to a case-insensitive match.
-                        Produto.numero = Read_Produto["numero"].ToString();
-                        Produto.Codigo_Bico_Automacao = Read_Produto["Codigo_Bico_Automacao"].ToString();
-                        Produto.Denominacao = Read_Produto["Denominacao"].ToString();
-                        Produto.Codigo_Produto = Read_Produto["Codigo_Produto"].ToString();
-                        Produto.Descricao_Produto = Read_Produto["Descricao_Produto"].ToString();
-                        Produto.Nivel = Read_Produto["nivel_preco"].ToString();
-                        Produto.Preco = Read_Produto["preco"].ToString();
-                        Produto.Numero_Tanque = Read_Produto["Numero_Tanque"].ToString();
-                        Produto.Tanque_Descricao = Read_Produto["Tanque_Descricao"].ToString();
-                        Produto.Bomba_combustivel = Read_Produto["bomba_combustivel"].ToString();
-                        Produto.Fabricante = Read_Produto["fabricante"].ToString();
+                        bico.numero = Read_Bico["numero"].ToString();
+                        bico.Codigo_Bico_Automacao = Read_Bico["Codigo_Bico_Automacao"].ToString();
+                        bico.Denominacao = Read_Bico["Denominacao"].ToString();
+                        bico.Codigo_Produto = Read_Bico["Codigo_Produto"].ToString();
+                        bico.Descricao_Produto = Read_Bico["Descricao_Produto"].ToString();
+                        bico.Nivel = Read_Bico["nivel_preco"].ToString();
+                        bico.Preco = Read_Bico["preco"].ToString();
+                        bico.Numero_Tanque = Read_Bico["Numero_Tanque"].ToString();
+                        bico.Tanque_Descricao = Read_Bico["Tanque_Descricao"].ToString();
+                        bico.Bomba_combustivel = Read_Bico["bomba_combustivel"].ToString();
+                        bico.Fabricante = Read_Bico["fabricante"].ToString();
 
                         // Removes the decimal comma and left-pads with zeros to at least four
                         // characters: "5,49" becomes "0549", "5,499" stays "5499", and a NULL
                         // price becomes "0000". Only a comma is removed, so a period-separated
                         // culture would keep its separator.
-                        Produto.Preco = Produto.Preco.Replace(",", "").PadLeft(4, '0');
-                        Lista_Bico.Add(Produto);
+                        bico.Preco = bico.Preco.Replace(",", "").PadLeft(4, '0');
+                        Lista_Bico.Add(bico);
                     }
                 }
             }
