@@ -31,7 +31,7 @@ namespace Envia_Preco_Bomba
 
         /* diversas Variaveis */
         string RespostaComando;
-        int           Porta_Le_Set = 1771;
+        int Porta_Le_Set = 1771;
         static string Caminho_Sistema_Frente_de_Caixa = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), "Windows Manager");
         static string Nome_Arquivo_Log_LOCAL = Path.Combine(System.Windows.Forms.Application.StartupPath, "Log Envia Preco");
         static string ServicoPostgres = "";
@@ -408,12 +408,11 @@ namespace Envia_Preco_Bomba
                 Comando = Comando.Replace(")", "");
                 Comando = Comando.Replace("KK", "");
 
-                byte[] file = new byte[Encoding.ASCII.GetByteCount(Comando)];
-                file = Encoding.ASCII.GetBytes(Comando);
+                byte[] bytesComando = Encoding.ASCII.GetBytes(Comando);
 
-                foreach (byte c in file)
+                foreach (byte c in bytesComando)
                 {
-                    comandTot = comandTot + (int)c;
+                    comandTot = comandTot + c;
                 }
                 string Retorno2Digitos = comandTot.ToString("X2");
                 if (Retorno2Digitos.Length > 2)
@@ -434,7 +433,7 @@ namespace Envia_Preco_Bomba
             if (EnviaAuto(Comando))
             {
 
-                int     i = 0;
+                int i = 0;
                 while (true)
                 {
                     if (RecebeResposta())
@@ -442,7 +441,7 @@ namespace Envia_Preco_Bomba
                         Gravar_Arq("Recepção: " + i.ToString());
                         break;
                     }
-                    if (i++ > 1000000)                    {                        break;                    }
+                    if (i++ > 1000000) { break; }
                 }
             }
             else
@@ -476,7 +475,7 @@ namespace Envia_Preco_Bomba
             {
                 try
                 {
-                    if (s.ServiceName.ToString() == ServicoCompanytec)
+                    if (s.ServiceName == ServicoCompanytec)
                     {
                         tem_companytec = true;
                         if (tem_companytec && tem_novo)
@@ -484,7 +483,7 @@ namespace Envia_Preco_Bomba
                             break;
                         }
                     }
-                    if (s.ServiceName.ToString() == ServicoNovo)
+                    if (s.ServiceName == ServicoNovo)
                     {
                         tem_novo = true;
                         if (tem_companytec && tem_novo)
