@@ -42,7 +42,7 @@ namespace Envia_Preco_Bomba
             this.statusLabel.AutoSize = true;
             this.statusLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.statusLabel.Location = new System.Drawing.Point(461, 12);
-            this.statusLabel.Name = "label2";
+            this.statusLabel.Name = "statusLabel";
             this.statusLabel.Size = new System.Drawing.Size(84, 15);
             this.statusLabel.TabIndex = 1;
             this.statusLabel.Text = " Concentrador";
@@ -61,7 +61,7 @@ namespace Envia_Preco_Bomba
             // 
             this.buttonOpenPort.BackColor = System.Drawing.Color.GreenYellow;
             this.buttonOpenPort.Location = new System.Drawing.Point(16, 3);
-            this.buttonOpenPort.Name = "btn_ConectarConcentrador";
+            this.buttonOpenPort.Name = "buttonOpenPort";
             this.buttonOpenPort.Size = new System.Drawing.Size(362, 34);
             this.buttonOpenPort.TabIndex = 0;
             this.buttonOpenPort.Text = "1 - Clique aqui para Conectar ao Concentrador";
